@@ -22,6 +22,7 @@ namespace TelbeRia
         private Label labelSetcdkeyhere1;
         private Button btnAboutDismiss;
         private Button setMasterReplace;
+        private Button setMasterResetNew;
         private ComboBox txtBoxSetMasterNew;
         private ComboBox cbSetMasterExe;
         private Label labelSetMasterDone;
@@ -52,7 +53,7 @@ namespace TelbeRia
                         string[] fileEntries = Directory.GetFiles(Globals.CONFIGURATION_gameDirectory, "*.exe");
                         foreach (string fileName in fileEntries)
                         {
-                            string filenameRtn = return_stringFileNameIfValidExeOnly(fileName);
+                            string filenameRtn = return_stringFileNameIfValidExeOnly(Path.GetFileName(fileName));
                             // Rejected files come back as "", which stays "" after lowering and is
                             // skipped below.
                             filenameRtn = filenameRtn.ToLower();
@@ -140,8 +141,8 @@ namespace TelbeRia
 
                         txtBoxSetMasterNew.Text = txtBoxSetMasterNew.Text;
                         labalSetMasterNewMasterInfo.Text = "Set: '" + txtBoxSetMasterNew.Text + "'";        //information the user was successfull after all the hard work!
-                        setMasterReplace.Text = btnText_current;
                     }
+                    setMasterReplace.Text = btnText_current;
                 }
                 else
                 {
@@ -311,6 +312,7 @@ namespace TelbeRia
             setMasterServerGroup = new GroupBox();
             cbSetMasterExe = new ComboBox();
             setMasterReplace = new Button();
+            setMasterResetNew = new Button();
             txtBoxSetMasterNew = new ComboBox();
             flowLayoutPanel1 = new FlowLayoutPanel();
             labelSetcdkeyhere1 = new Label();
@@ -327,6 +329,7 @@ namespace TelbeRia
             // 
             setMasterServerGroup.Controls.Add(cbSetMasterExe);
             setMasterServerGroup.Controls.Add(setMasterReplace);
+            setMasterServerGroup.Controls.Add(setMasterResetNew);
             setMasterServerGroup.Controls.Add(txtBoxSetMasterNew);
             setMasterServerGroup.Controls.Add(flowLayoutPanel1);
             setMasterServerGroup.Font = new Font("Microsoft Sans Serif", 10f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
@@ -358,11 +361,25 @@ namespace TelbeRia
             setMasterReplace.ForeColor = Color.Black;
             setMasterReplace.Location = new Point(548, 222);
             setMasterReplace.Name = "setMasterReplace";
-            setMasterReplace.Size = new Size(220, 28);
+            // 30 high, not 28: scaled down by the form font under Mono, a 28-high button draws no caption.
+            setMasterReplace.Size = new Size(220, 30);
             setMasterReplace.TabIndex = 11;
             setMasterReplace.Text = "Modify EXE now";
             setMasterReplace.UseVisualStyleBackColor = false;
             setMasterReplace.Click += new EventHandler(setMasterReplace_Click);
+            // 
+            // setMasterResetNew
+            // 
+            setMasterResetNew.BackColor = Color.FromArgb(255, 192, 192);
+            setMasterResetNew.FlatStyle = FlatStyle.Flat;
+            setMasterResetNew.ForeColor = Color.Black;
+            setMasterResetNew.Location = new Point(442, 186);
+            setMasterResetNew.Name = "setMasterResetNew";
+            setMasterResetNew.Size = new Size(100, 30);
+            setMasterResetNew.TabIndex = 16;
+            setMasterResetNew.Text = "Reset";
+            setMasterResetNew.UseVisualStyleBackColor = false;
+            setMasterResetNew.Click += new EventHandler(setMasterResetNew_Click);
             // 
             // txtBoxSetMasterNew
             // 
