@@ -121,6 +121,7 @@ namespace TelbeRia
 
             // create timer
             timerBtnNoDeleteSave.Interval = 3000;
+            timerBtnNoDeleteSave.Tick -= new EventHandler(timerBtnSaveNoDelete_manage);
             timerBtnNoDeleteSave.Tick += new EventHandler(timerBtnSaveNoDelete_manage);
             timerBtnNoDeleteSave.Start();
 
@@ -140,6 +141,7 @@ namespace TelbeRia
 
             // create timer
             timerBtnNoDeleteCopy.Interval = 3000;
+            timerBtnNoDeleteCopy.Tick -= new EventHandler(timerBtnCopyNoDelete_manage);
             timerBtnNoDeleteCopy.Tick += new EventHandler(timerBtnCopyNoDelete_manage);
             timerBtnNoDeleteCopy.Start();
 
@@ -164,6 +166,7 @@ namespace TelbeRia
 
             // create timer
             timerBtnNoDeleteReset.Interval = 3000;
+            timerBtnNoDeleteReset.Tick -= new EventHandler(timerBtnResetNoDelete_manage);
             timerBtnNoDeleteReset.Tick += new EventHandler(timerBtnResetNoDelete_manage);
             timerBtnNoDeleteReset.Start();
 
@@ -180,6 +183,7 @@ namespace TelbeRia
 
             // create timer
             timerBtnNoDownloadSave.Interval = 3000;
+            timerBtnNoDownloadSave.Tick -= new EventHandler(timerBtnSaveNoDownload_manage);
             timerBtnNoDownloadSave.Tick += new EventHandler(timerBtnSaveNoDownload_manage);
             timerBtnNoDownloadSave.Start();
 
@@ -197,6 +201,7 @@ namespace TelbeRia
 
             // create timer
             timerBtnNoDownloadCopy.Interval = 3000;
+            timerBtnNoDownloadCopy.Tick -= new EventHandler(timerBtnCopyNoDownload_manage);
             timerBtnNoDownloadCopy.Tick += new EventHandler(timerBtnCopyNoDownload_manage);
             timerBtnNoDownloadCopy.Start();
 
@@ -219,6 +224,7 @@ namespace TelbeRia
 
             // create timer
             timerBtnNoDownloadReset.Interval = 3000;
+            timerBtnNoDownloadReset.Tick -= new EventHandler(timerBtnResetNoDownload_manage);
             timerBtnNoDownloadReset.Tick += new EventHandler(timerBtnResetNoDownload_manage);
             timerBtnNoDownloadReset.Start();
 

@@ -113,11 +113,15 @@ namespace TelbeRia
                     {
                         MessageBox.Show("Maximum: 24 chars! The given text was to long.", "To long", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
                     }
+                    else if (f_data.Length <= f_offset + f_CommandText.Length)
+                    {
+                        // The text and its terminating zero must fit in the file, or nothing is written.
+                        MessageBox.Show("The file '" + cbSetMasterExe.Text + "' is too small to hold the master server name.", "Too small", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+                    }
                     else
                     {
-                        // The file must be at least offset + length + 1 bytes long, or indexing
-                        // throws before anything is written to disk. Bytes after the terminator
-                        // keep their old values.
+                        // The file holds at least offset + length + 1 bytes here. Bytes after the
+                        // terminator keep their old values.
                         for (iy = 0; iy < f_CommandText.Length; iy++)
                         {
                             f_data[f_offset + iy] = f_CommandText[iy];               // as ASCII now
@@ -134,6 +138,7 @@ namespace TelbeRia
                         groupBoxSetMasterDone.Show();                                        // informs users it's done
 
                         timerMasterSetDoneInfoHide.Interval = 3500;                                                         // set infomer timeout to 3.5 sec
+                        timerMasterSetDoneInfoHide.Tick -= ui_setMasterDialogInfoDoneHideTimer;
                         timerMasterSetDoneInfoHide.Tick += ui_setMasterDialogInfoDoneHideTimer;
                         // The tick handler stops the timer, so the panel hides once, 3.5 s after
                         // being shown.

@@ -76,7 +76,7 @@ namespace TelbeRia.Tests
         }
 
         [Test]
-        public void ModifyRefusesMoreThan24CharsAndAnExeNotInTheFolder()
+        public void ModifyRefusesMoreThan24CharsAnExeTooSmallForTheOffsetAndAnExeNotInTheFolder()
         {
             byte[] before = WriteExe("ef2.exe");
             form = Ui.Show(new setMaster());
@@ -86,6 +86,12 @@ namespace TelbeRia.Tests
             Assert.AreEqual("Modify EXE now", Ui.Find<Button>(form, "setMasterReplace").Text);
 
             Master.Text = "master.test.example";
+            Touch("launcher.exe");
+            Exe.Text = "launcher.exe";
+            Assert.AreEqual("Too small", Ui.ClickAndCloseMessageBox(form, "setMasterReplace"));
+            Assert.AreEqual("x", File.ReadAllText(Path.Combine(gameDirectory, "launcher.exe")));
+            Assert.AreEqual("Modify EXE now", Ui.Find<Button>(form, "setMasterReplace").Text);
+
             Exe.Text = "missing.exe";
             Assert.AreEqual("Not found", Ui.ClickAndCloseMessageBox(form, "setMasterReplace"));
             CollectionAssert.AreEqual(before, File.ReadAllBytes(Path.Combine(gameDirectory, "ef2.exe")));
