@@ -215,8 +215,7 @@ namespace TelbeRia
             for (int i = 0; i < hex.Length; i += 2)
             {
                 string HEXChar = hex.Substring(i, 2);
-                int tmp = Convert.ToInt32(HEXChar, 16);
-                HEXInASCII += char.ConvertFromUtf32(tmp);
+                HEXInASCII += char.ConvertFromUtf32(Convert.ToInt32(HEXChar, 16));
             }
             return HEXInASCII;
         }
@@ -232,10 +231,7 @@ namespace TelbeRia
             {
                 sb.Append(string.Format("{0:x2}", b));
             }
-            string tmp = sb.ToString();
-            tmp = tmp.ToUpper();
-            string strTo = tmp;
-            return strTo;
+            return sb.ToString().ToUpper();
         }
 
 
@@ -283,7 +279,6 @@ namespace TelbeRia
             // "C:\Games\my(game).exe" gives "mygame.exe". The result can therefore differ from the
             // name on disk. Forward slashes are kept as ordinary characters.
             var sb = new System.Text.StringBuilder(sInput.Length);
-            var sOutput = "";
             foreach (char c in sInput)
             {
                 if (charsToRemove.Contains(c) == false)
@@ -298,8 +293,7 @@ namespace TelbeRia
                     }
                 }
             }
-            sOutput += sb;                                                                   // turn builder to string
-            return sOutput;
+            return sb.ToString();                                                            // turn builder to string
         }
 
         protected override void Dispose(bool disposing)
